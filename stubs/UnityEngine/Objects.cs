@@ -62,8 +62,6 @@ namespace UnityEngine
         internal override Object Clone()
         {
             var clone = new GameObject { tag = tag };
-            clone.transform.position = transform.position;
-            clone.transform.rotation = transform.rotation;
             foreach (var component in components)
             {
                 clone.Attach((Component)component.Clone());
