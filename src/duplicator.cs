@@ -154,16 +154,16 @@ public class duplicator : MonoBehaviour
         }
 
         //#4
-        else if (value < 735)
+        else if (value < 765)
         {
             green = 255;
             blue = value - 510;
         }
 
         //#5
-        else if (value < 960)
+        else if (value < 1020)
         {
-            green = 255 - (value - 735);
+            green = 255 - (value - 765);
             blue = 255;
         }
 

@@ -159,8 +159,9 @@ public class JobTests
     [InlineData(100, 1, 100 / 255f, 0)]
     [InlineData(300, 210 / 255f, 1, 0)]
     [InlineData(600, 0, 1, 90 / 255f)]
-    [InlineData(800, 0, 190 / 255f, 1)]
-    [InlineData(1000, 0, 0, 1)]
+    [InlineData(750, 0, 1, 240 / 255f)]
+    [InlineData(900, 0, 120 / 255f, 1)]
+    [InlineData(1100, 0, 0, 1)]
     public void GetRGBFollowsTheRamp(float distance, float red, float green, float blue)
     {
         Assert.Equal(new Color(red, green, blue), duplicator.GetRGB(distance));
