@@ -57,9 +57,6 @@ public class duplicator : MonoBehaviour
                     foreach (String loc in values)
                     {
                         i += 1;
-                        Vector3 forward = transform.position;
-                        Vector3 move = transform.forward;
-                        Quaternion rotation = transform.rotation;
                         print(loc);
                         // Readings below 2 become 0, which puts the dot at the transform's
                         // position.
@@ -68,7 +65,7 @@ public class duplicator : MonoBehaviour
                         {
                             distance = 0;
                         }
-                        Vector3 spawnAt = forward + move * distance;
+                        Vector3 spawnAt = transform.position + transform.forward * distance;
                         if (spawnAt.y < 0)
                         {
                             spawnAt = new Vector3(spawnAt.x,0,spawnAt.z);
@@ -110,7 +107,7 @@ public class duplicator : MonoBehaviour
                     }
                     // After a row, flips 180 degrees to undo the sweep and steps the yaw by dy
                     // degrees.
-                    transform.Rotate(180, 1f* dy, 0);
+                    transform.Rotate(180, dy, 0);
 
                 }
                 
