@@ -102,7 +102,7 @@ public class buttonManager : MonoBehaviour
             }
             else
             {
-                routLines = (www.downloadHandler.text);
+                routLines = www.downloadHandler.text;
             }
         www.Dispose();
     }

@@ -167,7 +167,7 @@ public class duplicator : MonoBehaviour
         //#6
         else blue = 255;
         //native unity converts 255 to 1 so this code was designed to covert the RGB values into unity values
-        return (new Color(red/255, green/255, blue/255)); ;
+        return new Color(red/255, green/255, blue/255);
     }
     void draw(Vector3 start, Vector3 dest, Material material,float distance)
     {
@@ -197,7 +197,7 @@ public class duplicator : MonoBehaviour
         }
         else
         {
-            extractedText = (www.downloadHandler.text);
+            extractedText = www.downloadHandler.text;
         }
         www.Dispose();
     }
