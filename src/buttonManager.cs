@@ -51,10 +51,10 @@ public class buttonManager : MonoBehaviour
             {
                 // Numbering starts at 1 so that no placed marker gets the inert index 0.
                 placedButton += 1;
-                GameObject dotPrefabInstance = Instantiate(buttonPrefab, transform.position, transform.rotation);
-                dotPrefabInstance.GetComponent<Renderer>().material = BtnMaterial;
+                GameObject buttonPrefabInstance = Instantiate(buttonPrefab, transform.position, transform.rotation);
+                buttonPrefabInstance.GetComponent<Renderer>().material = BtnMaterial;
                 // button.Start reads this name back as the marker index.
-                dotPrefabInstance.name = placedButton.ToString();
+                buttonPrefabInstance.name = placedButton.ToString();
             }
             else
             {
